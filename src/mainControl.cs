@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
+using AdmobAdLib;
 public class mainControl : MonoBehaviour
 {
 
