@@ -20,6 +20,30 @@ public class JobTests {
 		return Example.Load ();
 	}
 
+	// the screen line after the last step
+	string Run (params string[] steps) {
+		string screen = null;
+		foreach (string step in steps) {
+			screen = Example.Step (step);
+		}
+		return screen;
+	}
+
+	int Interstitials () {
+		return console.ToString ().Split ("interstitial shown").Length - 1;
+	}
+
+	bool Standing (GameObject target) {
+		return Enumerable.Range (0, target.transform.childCount).All (i => target.transform.GetChild (i).gameObject.activeSelf);
+	}
+
+	// a first launch with mission mn briefed and started
+	mainControl Play (int mn) {
+		mainControl mc = Launch ();
+		Run ("tap closeOtherMissions " + mn, "tap selectActiveGun 2", "close instrPanel", "close mnPanel", "tap startNow");
+		return mc;
+	}
+
 	[Fact]
 	public void Job01_LaunchWritesDefaultsThenRestoresThem () {
 		mainControl mc = Launch ();
@@ -42,5 +66,133 @@ public class JobTests {
 		Assert.True (mc.gunPanel.transform.GetChild (1).GetComponent<Button> ().interactable);
 		Assert.False (mc.gunPanel.transform.GetChild (1).GetChild (0).gameObject.activeSelf);
 		Assert.False (mc.gunPanel.transform.GetChild (2).GetComponent<Button> ().interactable);
+	}
+
+	[Fact]
+	public void Job02_ChapterAndMissionChoice () {
+		mainControl mc = Launch ();
+		GameObject civilian = mc.missions[3].transform.GetChild (2).gameObject;
+		civilian.transform.GetChild (0).gameObject.SetActive (false);
+		Run ("tap closeOtherMissions 3", "tap missionPanelSelectionButton");
+		Assert.Equal (new[] { 3 }, Enumerable.Range (0, 45).Where (i => mc.missions[i].activeSelf));
+		Assert.True (Standing (civilian));
+		Assert.True (mc.ch1missionPanel.activeSelf);
+		Assert.False (mc.visiblebdy.GetComponent<VisibleBody> ().enabled);
+		Assert.Contains ("Analytics screen: Playing Mission 3", console.ToString ());
+
+		Run ("tap closeOtherMissions 27", "tap missionPanelSelectionButton");
+		Assert.True (mc.missions[27].activeSelf && !mc.missions[3].activeSelf);
+		Assert.Equal (new[] { mc.ch2.position, mc.wpn2.position, mc.plr2.position }, new[] { mc.ch1.position, mc.wpn1.position, mc.plr1.position });
+		Assert.True (mc.ch2missionPanel.activeSelf && !mc.ch1missionPanel.activeSelf);
+
+		Run ("tap closeOtherMissions 1");
+		Assert.Equal (new[] { 1f, 2f, 3f }, new[] { mc.ch1.position.x, mc.wpn1.position.x, mc.plr1.position.x });
+	}
+
+	[Fact]
+	public void Job03_GunChoiceAndBriefing () {
+		mainControl mc = Launch ();
+		string screen = Run ("tap closeOtherMissions 25", "tap selectActiveGun 2");
+		Assert.Contains (" instrPanel ", screen);
+		Assert.EndsWith ("txt: Take chest shots \\n of blue targets only", screen);
+		Assert.Equal (14, mainControl.assignMissionCode ());
+		Assert.True (mainControl.bllueMission && mainControl.colourMmission && !mainControl.redMission && !mainControl.greenMission);
+		Assert.Equal (60, missionScript.getTimerValue ());
+		Assert.True (mc.guns[1].activeSelf);
+
+		Run ("tap closeOtherMissions 22", "tap selectActiveGun 2");
+		Assert.True (mc.guns[5].activeSelf && !mc.guns[1].activeSelf);
+		Assert.Equal (6, PlayerPrefs.GetInt ("WEAPONS"));
+	}
+
+	[Fact]
+	public void Job04_StartRunsEveryMissionButTheFirst () {
+		mainControl mc = Launch ();
+		Run ("tap closeOtherMissions 0", "tap selectActiveGun 1", "close instrPanel", "tap startNow");
+		Assert.True (mc.onceInstruction.activeSelf);
+		Assert.False (mainControl.gameRunning);
+		Assert.Equal (1, PlayerPrefs.GetInt ("firsttime"));
+
+		string screen = Run ("tap closeOtherMissions 3", "tap selectActiveGun 1", "close instrPanel", "tap startNow");
+		Assert.True (mainControl.gameRunning);
+		Assert.Contains ("HUD: Time :60.00", screen);
+	}
+
+	[Fact]
+	public void Job05_DemolishingEveryTargetCompletesTheMission () {
+		mainControl mc = Play (3);
+		Run ("shoot 7", "wait 0.5");
+		Assert.False (mc.successPanel.activeSelf);
+		Run ("shoot", "wait 0.2");
+		Assert.True (mc.successPanel.activeSelf);
+		Assert.False (mainControl.gameRunning);
+		Assert.Equal (1, PlayerPrefs.GetInt ("MISSIONS3"));
+		Assert.False (mc.rtUsPanel.activeSelf);
+		Assert.Equal (0, Interstitials ());
+		Run ("wait 1");
+		Assert.Equal (1, Interstitials ());
+	}
+
+	[Fact]
+	public void RatePanelOpensOnEvenMissionsUntilRated () {
+		foreach (bool rated in new[] { false, true }) {
+			mainControl mc = Play (2);
+			if (rated)
+				Run ("tap rateUs https://example.org/rate");
+			Run ("shoot 8", "wait 0.2");
+			Assert.True (mc.successPanel.activeSelf);
+			Assert.Equal (!rated, mc.rtUsPanel.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void Job06_TimeOutFailsTheMission () {
+		mainControl mc = Play (3);
+		Run ("wait 58.5");
+		Assert.True (mainControl.gameRunning);
+		Run ("wait 1");
+		Assert.True (mc.gmOverPanel.activeSelf);
+		Assert.False (mainControl.gameRunning || mc.missions[3].activeSelf);
+		Assert.Equal (20, missionScript.timer);
+		Run ("wait 1");
+		Assert.Equal (1, Interstitials ());
+	}
+
+	[Fact]
+	public void Job07_PauseAndResume () {
+		mainControl mc = Play (3);
+		Run ("press Pause");
+		float timer = missionScript.timer;
+		Run ("wait 0.7");
+		Assert.True (mc.psPanell.activeSelf);
+		Assert.False (mainControl.gameRunning);
+		Assert.Equal (timer, missionScript.timer);
+		Assert.Equal (0, Interstitials ());
+		Run ("wait 0.1");
+		Assert.Equal (1, Interstitials ());
+
+		Run ("tap continueButton", "wait 1");
+		Assert.False (mc.psPanell.activeSelf);
+		Assert.True (mainControl.gameRunning && missionScript.timer < timer);
+	}
+
+	[Fact]
+	public void PauseIsIgnoredWhileAPanelIsOpen () {
+		mainControl mc = Play (3);
+		foreach (string panel in "chpterSelectionPanel instrPanel mnPanel onceInstruction gunPanel ch1missionPanel ch2missionPanel optnspnl gmOverPanel successPanel rtUsPanel".Split (' ')) {
+			Run ("open " + panel, "press Pause", "close " + panel);
+			Assert.False (mc.psPanell.activeSelf, panel);
+		}
+		Assert.True (mainControl.gameRunning);
+	}
+
+	[Fact]
+	public void Job08_RestartStandsTheMissionUpAgain () {
+		mainControl mc = Play (3);
+		Run ("shoot 8", "wait 0.2", "tap restartMission");
+		missionScript mission = mc.missions[3].GetComponent<missionScript> ();
+		Assert.False (mission.missionComplete);
+		Assert.All (mission.GetComponentsInChildren<SlideBackFore> (), s => Assert.True (Standing (s.gameObject) && !s.demolish));
+		Assert.True (mc.instrPanel.activeSelf);
 	}
 }
