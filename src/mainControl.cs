@@ -369,8 +369,7 @@ public class mainControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Only a finished ad grants a reward. It adds 50 to "CoinsCount", a key separate from "SCORE",
-    /// which CoinsTxt shows.
+    /// Only a finished ad grants a reward. It adds 50 to "CoinsCount", which CoinsTxt shows.
     /// </summary>
     void AdCallbackhanler(ShowResult optionsResult)
     {
@@ -886,8 +885,8 @@ public class mainControl : MonoBehaviour
 
     void Update()
     {
-        // This shows the saved "SCORE" value, not the static score field.
-        CoinsTxt.text = string.Empty + PlayerPrefs.GetInt("SCORE", 0);
+        // This shows the coins that finished rewarded ads saved under "CoinsCount".
+        CoinsTxt.text = string.Empty + PlayerPrefs.GetInt("CoinsCount", 0);
         gr =  gameRunning;
         if (ControlFreak2.CF2Input.GetKey(KeyCode.Escape) || ControlFreak2.CF2Input.GetKey(KeyCode.Escape) || ControlFreak2.CF2Input.GetButton("Exit"))
         {
@@ -1050,8 +1049,8 @@ public class mainControl : MonoBehaviour
 
 
 
-        // Completing mission 26 enables the second chapter button and hides its second child.
-        if(PlayerPrefs.GetInt("MISSIONS" + 26) == 1)
+        // Completing mission 24, the last of chapter 1, enables the second chapter button and hides its second child.
+        if(PlayerPrefs.GetInt("MISSIONS" + 24) == 1)
         {
             chpterSelectionPanel.transform.GetChild(2).GetComponent<Button>().interactable = true;
             chpterSelectionPanel.transform.GetChild(2).transform.GetChild(1).gameObject.SetActive(false);

@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
@@ -35,6 +36,10 @@ public class JobTests {
 
 	bool Standing (GameObject target) {
 		return Enumerable.Range (0, target.transform.childCount).All (i => target.transform.GetChild (i).gameObject.activeSelf);
+	}
+
+	Button ButtonAt (GameObject panel, int child) {
+		return panel.transform.GetChild (child).GetComponent<Button> ();
 	}
 
 	// a first launch with mission mn briefed and started
@@ -194,5 +199,117 @@ public class JobTests {
 		Assert.False (mission.missionComplete);
 		Assert.All (mission.GetComponentsInChildren<SlideBackFore> (), s => Assert.True (Standing (s.gameObject) && !s.demolish));
 		Assert.True (mc.instrPanel.activeSelf);
+	}
+
+	[Fact]
+	public void Job09_SavedProgressOpensMissionsChapterAndGuns () {
+		mainControl mc = Play (3);
+		string screen = Run ("shoot 8", "wait 0.2");
+		Assert.True (ButtonAt (mc.ch1missionPanel, 4).interactable);
+		Assert.False (ButtonAt (mc.ch1missionPanel, 5).interactable);
+		Assert.Contains ("HUD: Score :", screen);
+		mc = Example.Load ();
+		Assert.True (ButtonAt (mc.ch1missionPanel, 4).interactable);
+
+		mc = Launch ("SCORE=20000", "MISSIONS24=1", "MISSIONS27=1");
+		Assert.True (ButtonAt (mc.ch2missionPanel, 3).interactable);
+		Assert.False (ButtonAt (mc.ch2missionPanel, 2).interactable);
+		Assert.True (ButtonAt (mc.chpterSelectionPanel, 2).interactable);
+		Assert.False (mc.chpterSelectionPanel.transform.GetChild (2).GetChild (1).gameObject.activeSelf);
+		GameObject gun1 = mc.gunPanel.transform.GetChild (1).GetChild (0).gameObject;
+		Assert.True (ButtonAt (gun1, 1).interactable);
+		Text label = gun1.transform.GetChild (0).GetComponent<Text> ();
+		Assert.Equal ("You can buy \n this weapon", label.text);
+		Assert.Equal (Color.green, label.color);
+		Assert.False (ButtonAt (mc.gunPanel.transform.GetChild (2).GetChild (0).gameObject, 1).interactable);
+	}
+
+	[Fact]
+	public void EachScoreThresholdGivesItsGun () {
+		int[] thresholds = { 15000, 70000, 150000, 250000, 352000 };
+		for (int k = 0; k < 5; k++) {
+			mainControl mc = Launch ("SCORE=" + thresholds[k]);
+			Assert.Equal (Enumerable.Range (1, k + 1), Enumerable.Range (1, 5).Where (g => mc.guns[g].GetComponent<WeaponBehavior> ().haveWeapon));
+		}
+	}
+
+	[Fact]
+	public void Job10_UnlockedGunOpensOnTheNextLaunch () {
+		Launch ();
+		Run ("tap UnlockGun 2");
+		mainControl mc = Example.Load ();
+		Assert.True (ButtonAt (mc.gunPanel, 3).interactable);
+		Assert.False (mc.gunPanel.transform.GetChild (3).GetChild (0).gameObject.activeSelf);
+		Assert.False (ButtonAt (mc.gunPanel, 2).interactable);
+
+		Run ("tap UnlockGun 0", "tap UnlockGun 9");
+		Assert.Equal (7, PlayerPrefs.GetInt ("unlock0"));
+	}
+
+	[Fact]
+	public void Job11_OptionsFlipAndStaySaved () {
+		mainControl mc = Launch ();
+		Run ("tap toggleSound", "tap toggleControl");
+		Assert.True (AudioListener.pause && mc.cross.gameObject.activeSelf && !mc.tick.gameObject.activeSelf);
+		Assert.True (InputControl.onGravity && mc.tick1.gameObject.activeSelf && !mc.cross1.gameObject.activeSelf);
+		mc = Example.Load ();
+		Assert.False (mc.tick.gameObject.activeSelf || mc.cross1.gameObject.activeSelf);
+
+		Run ("tap toggleSound", "tap toggleControl");
+		Assert.False (AudioListener.pause || InputControl.onGravity);
+		Assert.Equal (new[] { 1, 0 }, new[] { PlayerPrefs.GetInt ("aud"), PlayerPrefs.GetInt ("cont") });
+	}
+
+	[Fact]
+	public void Job12_FinishedRewardedAdAddsCoins () {
+		Launch ();
+		Assert.Contains ("CoinsTxt: 50 |", Run ("tap ShowUnityAd"));
+		Assert.Contains ("CoinsTxt: 100 |", Run ("tap ShowUnityAd"));
+		Assert.Contains ("Unity Ads: rewardedVideo ad shown", console.ToString ());
+	}
+
+	[Fact]
+	public void SkippedOrFailedAdsAddNothing () {
+		Launch ();
+		try {
+			foreach (ShowResult outcome in new[] { ShowResult.Skipped, ShowResult.Failed }) {
+				Advertisement.outcome = outcome;
+				Assert.Contains ("CoinsTxt: 0 |", Run ("tap ShowUnityAd"));
+			}
+		}
+		finally {
+			Advertisement.outcome = ShowResult.Finished;
+		}
+	}
+
+	[Fact]
+	public void Job13_EachInterstitialLoadsTheNext () {
+		Launch ();
+		Run ("tap showInterstitial", "tap showInterstitial");
+		Assert.Equal (2, Interstitials ());
+	}
+
+	[Fact]
+	public void Job14_RateUsAndMoreGamesOpenTheirLinks () {
+		Launch ();
+		Run ("tap rateUs https://example.org/rate", "tap moreGames https://example.org/more");
+		Assert.True (mainControl.rated);
+		Assert.Contains ("OpenURL https://example.org/rate", console.ToString ());
+		Assert.Contains ("OpenURL https://example.org/more", console.ToString ());
+	}
+
+	[Fact]
+	public void Job15_ExitPanelAndQuit () {
+		mainControl mc = Launch ();
+		Run ("press Escape");
+		Assert.True (mc.exitPanel.activeSelf);
+		Run ("close exitPanel", "press Exit");
+		Assert.True (mc.exitPanel.activeSelf);
+
+		// the start ends at exitGame: the step after it never runs
+		Console.SetIn (new StringReader ("tap exitGame\ntap toggleSound\n"));
+		typeof (Example).Assembly.EntryPoint.Invoke (null, null);
+		Assert.Contains ("Application.Quit", console.ToString ());
+		Assert.Equal (1, PlayerPrefs.GetInt ("aud"));
 	}
 }
