@@ -312,4 +312,35 @@ public class JobTests {
 		Assert.Contains ("Application.Quit", console.ToString ());
 		Assert.Equal (1, PlayerPrefs.GetInt ("aud"));
 	}
+
+	[Fact]
+	public void Job16_TargetGoesBackAndForthBetweenItsMarkers () {
+		Launch ();
+		foreach (float x in new[] { 2f, 4f, 2f, 0f, 2f }) {
+			Run ("wait 1");
+			Assert.InRange (Example.target.transform.position.x, x - 0.25f, x + 0.25f);
+		}
+	}
+
+	[Fact]
+	public void Job17_PointPopUpsHideASecondAfterEachShowing () {
+		Launch ();
+		Assert.Same (Example.plus, turnOff.plus500points);
+		Assert.Same (Example.minus, turnOff.minus500points);
+		Run ("wait 1");
+		foreach (GameObject popUp in new[] { Example.plus, Example.plus, Example.minus }) {
+			Assert.False (popUp.activeSelf);
+			popUp.SetActive (true);
+			Run ("wait 0.9");
+			Assert.True (popUp.activeSelf);
+			Run ("wait 0.1");
+		}
+		Assert.False (Example.minus.activeSelf);
+	}
+
+	[Fact]
+	public void Job18_HungerAndThirstLabelsStartHidden () {
+		Launch ();
+		Assert.False (Example.hunger.GetComponent<GUIText> ().enabled || Example.thirst.GetComponent<GUIText> ().enabled);
+	}
 }
