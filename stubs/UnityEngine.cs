@@ -172,10 +172,8 @@ namespace UnityEngine
 					bool on = g.activeInHierarchy;
 					if (on && !b.awake) { b.awake = true; Call (b, "Awake"); }
 					if (on && b.enabled && !b.live) { b.live = true; Call (b, "OnEnable"); }
-					if (b.live && !(on && b.enabled)) {
-						b.live = false;
-						coroutines.RemoveAll (c => c.Item1 == b);
-					}
+					if (!(on && b.enabled)) b.live = false;
+					if (!on) coroutines.RemoveAll (c => c.Item1 == b);
 				}
 		}
 
