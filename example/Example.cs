@@ -164,9 +164,7 @@ public static class Example {
 			break;
 		case "press":
 			ControlFreak2.CF2Input.pressed = arg;
-			Engine.Frame (0.1f);
-			ControlFreak2.CF2Input.pressed = null;
-			return Screen ();
+			break;
 		case "shoot":
 			int hits = 1;
 			if (arg != null && !int.TryParse (arg, out hits))
@@ -190,6 +188,7 @@ public static class Example {
 			return "unknown step: " + line + " (tap, open, close, press, shoot, wait)";
 		}
 		Engine.Frame (0.1f);
+		ControlFreak2.CF2Input.pressed = null;
 		return Screen ();
 	}
 
