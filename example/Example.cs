@@ -106,7 +106,7 @@ public static class Example {
 
 		Child (root, "analytics").AddComponent<GoogleAnalytics> ();
 		minus = Child (root, "-500", false);
-		minus.AddComponent<minusTurnOoff> ();
+		minus.AddComponent<minusTurnOff> ();
 		plus = Child (root, "+500");
 		plus.AddComponent<turnOff> ().minuspoints = minus;
 		hunger = Child (root, "hunger");
@@ -116,7 +116,7 @@ public static class Example {
 		thirst.AddComponent<GUIText> ();
 		thirst.AddComponent<ThirstText> ();
 		target = Child (root, "target");
-		targetMovementt1 mover = target.AddComponent<targetMovementt1> ();
+		targetMovement1 mover = target.AddComponent<targetMovement1> ();
 		mover.startMarker = Child (root, "start marker").transform;
 		mover.endMarker = Child (root, "end marker", true, 4).transform;
 		mover.speed = 2;

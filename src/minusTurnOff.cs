@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The object hides itself one second after each enable.
 /// </summary>
-public class minusTurnOoff : MonoBehaviour {
+public class minusTurnOff : MonoBehaviour {
 
 	void OnEnable () {
         Invoke("now", 1f);

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 //this script moves an object back and forth between two markers
-public class targetMovementt1 : MonoBehaviour {
+public class targetMovement1 : MonoBehaviour {
 
 	
 	//  point A's transform gameObject
