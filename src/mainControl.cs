@@ -355,7 +355,7 @@ public class mainControl : MonoBehaviour
     public void ShowUnityAd(string zone = "rewardedVideo")
     {
         ShowOptions options = new ShowOptions();
-        options.resultCallback = AdCallbackhanler;
+        options.resultCallback = AdCallbackHandler;
 
         // If the zone is not ready or the SDK is not initialized, nothing is shown and no callback
         // runs.
@@ -371,7 +371,7 @@ public class mainControl : MonoBehaviour
     /// <summary>
     /// Only a finished ad grants a reward. It adds 50 to "CoinsCount", which CoinsTxt shows.
     /// </summary>
-    void AdCallbackhanler(ShowResult optionsResult)
+    void AdCallbackHandler(ShowResult optionsResult)
     {
         switch (optionsResult)
         {

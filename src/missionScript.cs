@@ -25,15 +25,15 @@ public class missionScript : MonoBehaviour {
 	{
 		timer = setValue;
 	}
-	private SlideBackFore[] yourScripts;
+	private SlideBackFore[] targets;
 	private civilian[] menInBlack;
 	
 	void OnEnable() {
 		missionComplete = false;
 		count = 0;
 		//initial setup
-		yourScripts = GetComponentsInChildren<SlideBackFore>();
-		foreach (SlideBackFore s in yourScripts) {
+		targets = GetComponentsInChildren<SlideBackFore>();
+		foreach (SlideBackFore s in targets) {
 			// Waypoints have only two children and the others have six. GetChild throws if an
 			// object has fewer children than this loop turns on.
 			if (s.gameObject.tag != "redVector" && s.gameObject.tag != "blueVector" && s.gameObject.tag != "greenVector") {
@@ -70,7 +70,7 @@ public class missionScript : MonoBehaviour {
 		// set. With no SlideBackFore children the mission completes on the first check.
 		count = 1;
 		int no_of_objs = 1;
-		foreach (SlideBackFore s in yourScripts) {
+		foreach (SlideBackFore s in targets) {
 			if (s.demolish == true) {
 				count++;	
 			}
