@@ -130,9 +130,9 @@ public class mainControl : MonoBehaviour
 
         // These are saved so chapter-1 missions can restore the positions after a chapter-2
         // mission moves the objects.
-        holdch1 = ch1.transform.position;
-        holdwpn1 = wpn1.transform.position;
-        holdplr1 = plr1.transform.position;
+        holdch1 = ch1.position;
+        holdwpn1 = wpn1.position;
+        holdplr1 = plr1.position;
 
 
 
@@ -266,7 +266,7 @@ public class mainControl : MonoBehaviour
                 if(unlockGunz[0]!=7)
                 {
 
-                GameObject buttonLock = gunPanel.transform.GetChild(1).transform.GetChild(0).transform.gameObject;
+                GameObject buttonLock = gunPanel.transform.GetChild(1).GetChild(0).gameObject;
                 buttonLock.SetActive(false);
                 gunPanel.transform.GetChild(1).GetComponent<Button>().interactable = true;
                 }
@@ -275,28 +275,28 @@ public class mainControl : MonoBehaviour
             if (unlockGunz[1] != 7)
             {
 
-                GameObject buttonLock = gunPanel.transform.GetChild(2).transform.GetChild(0).transform.gameObject;
+                GameObject buttonLock = gunPanel.transform.GetChild(2).GetChild(0).gameObject;
                 buttonLock.SetActive(false);
                 gunPanel.transform.GetChild(2).GetComponent<Button>().interactable = true;
             }
             if (unlockGunz[2] != 7)
             {
 
-                GameObject buttonLock = gunPanel.transform.GetChild(3).transform.GetChild(0).transform.gameObject;
+                GameObject buttonLock = gunPanel.transform.GetChild(3).GetChild(0).gameObject;
                 buttonLock.SetActive(false);
                 gunPanel.transform.GetChild(3).GetComponent<Button>().interactable = true;
             }
             if (unlockGunz[3] != 7)
             {
 
-                GameObject buttonLock = gunPanel.transform.GetChild(4).transform.GetChild(0).transform.gameObject;
+                GameObject buttonLock = gunPanel.transform.GetChild(4).GetChild(0).gameObject;
                 buttonLock.SetActive(false);
                 gunPanel.transform.GetChild(4).GetComponent<Button>().interactable = true;
             }
             if (unlockGunz[4] != 7)
             {
 
-                GameObject buttonLock = gunPanel.transform.GetChild(5).transform.GetChild(0).transform.gameObject;
+                GameObject buttonLock = gunPanel.transform.GetChild(5).GetChild(0).gameObject;
                 buttonLock.SetActive(false);
                 gunPanel.transform.GetChild(5).GetComponent<Button>().interactable = true;
             }
@@ -385,9 +385,7 @@ public class mainControl : MonoBehaviour
             case ShowResult.Finished:
                 Debug.Log("Ad Finished. Rewarding player...");
 
-              int   Coins = PlayerPrefs.GetInt("CoinsCount", 0);
-                Coins += 50;
-                PlayerPrefs.SetInt("CoinsCount", Coins);
+                PlayerPrefs.SetInt("CoinsCount", PlayerPrefs.GetInt("CoinsCount", 0) + 50);
                 break;
         }
     }
@@ -491,10 +489,10 @@ public class mainControl : MonoBehaviour
 
         for (int i = 0; i < missions.Length; i++)
         {
-            missions[i].gameObject.SetActive(false);
+            missions[i].SetActive(false);
         }
 
-        missions[mn].gameObject.SetActive(true);
+        missions[mn].SetActive(true);
 
 
 
@@ -506,17 +504,17 @@ public class mainControl : MonoBehaviour
         // anchors. Chapter-1 missions restore the positions saved in Awake.
         if (missionNumber>=jk)
         {
-            ch1.transform.position = ch2.transform.position;
-            wpn1.transform.position = wpn2.transform.position;
-            plr1.transform.position = plr2.transform.position;
+            ch1.position = ch2.position;
+            wpn1.position = wpn2.position;
+            plr1.position = plr2.position;
 
         }
 
         else
         {
-            ch1.transform.position = holdch1;
-            wpn1.transform.position = holdwpn1;
-            plr1.transform.position = holdplr1;
+            ch1.position = holdch1;
+            wpn1.position = holdwpn1;
+            plr1.position = holdplr1;
         }
         visiblebdy.GetComponent<VisibleBody>().enabled = false;
 
@@ -566,8 +564,7 @@ public class mainControl : MonoBehaviour
     { 
 
         // The "firsttime" key makes this initialize run once per install.
-        int ft = PlayerPrefs.GetInt("firsttime", 0);
-        if(ft==0)
+        if(PlayerPrefs.GetInt("firsttime", 0)==0)
         {
             Advertisement.Initialize("YOUR_SECOND_UNITY_ADS_GAME_ID", false);
             PlayerPrefs.SetInt("firsttime", 1);
@@ -577,7 +574,7 @@ public class mainControl : MonoBehaviour
         // false.
         if (missionNumber == 0)
         {
-            onceInstruction.gameObject.SetActive(true);
+            onceInstruction.SetActive(true);
         }
         else
         {
@@ -609,7 +606,6 @@ public class mainControl : MonoBehaviour
     /// </summary>
     public void missionSpecificationsFunction(int mn)
     {
-      ;
         if (mn == 4 || mn == 9 || mn == 14 || mn == 19 || mn == 24||mn==34)
         {
             missionCode = 1;
@@ -886,9 +882,9 @@ public class mainControl : MonoBehaviour
     void Update()
     {
         // This shows the coins that finished rewarded ads saved under "CoinsCount".
-        CoinsTxt.text = string.Empty + PlayerPrefs.GetInt("CoinsCount", 0);
+        CoinsTxt.text = PlayerPrefs.GetInt("CoinsCount", 0).ToString();
         gr =  gameRunning;
-        if (ControlFreak2.CF2Input.GetKey(KeyCode.Escape) || ControlFreak2.CF2Input.GetKey(KeyCode.Escape) || ControlFreak2.CF2Input.GetButton("Exit"))
+        if (ControlFreak2.CF2Input.GetKey(KeyCode.Escape) || ControlFreak2.CF2Input.GetButton("Exit"))
         {
             exitPanel.SetActive(true);
         }
@@ -909,7 +905,7 @@ public class mainControl : MonoBehaviour
         if (gameRunning)
         {
             timeShow.SetActive(true);
-            timeShow.GetComponent<Text>().text = "Time :" + (missionScript.getTimerValue()).ToString("F2");
+            timeShow.GetComponent<Text>().text = "Time :" + missionScript.getTimerValue().ToString("F2");
             scoreShow.SetActive(false);
 
             controller.SetActive(true);
@@ -1038,8 +1034,8 @@ public class mainControl : MonoBehaviour
             {
 
 
-                GameObject buttonLock = gunPanel.transform.GetChild(q).transform.GetChild(0).transform.GetChild(0) .gameObject;
-                 GameObject buyButton =     gunPanel.transform.GetChild(q).transform.GetChild(0).transform.GetChild(1).gameObject;
+                GameObject buttonLock = gunPanel.transform.GetChild(q).GetChild(0).GetChild(0).gameObject;
+                 GameObject buyButton =     gunPanel.transform.GetChild(q).GetChild(0).GetChild(1).gameObject;
 
               buyButton.GetComponent<Button>().interactable = true;
                 buttonLock.GetComponent<Text>().text = "You can buy \n this weapon";
@@ -1053,7 +1049,7 @@ public class mainControl : MonoBehaviour
         if(PlayerPrefs.GetInt("MISSIONS" + 24) == 1)
         {
             chpterSelectionPanel.transform.GetChild(2).GetComponent<Button>().interactable = true;
-            chpterSelectionPanel.transform.GetChild(2).transform.GetChild(1).gameObject.SetActive(false);
+            chpterSelectionPanel.transform.GetChild(2).GetChild(1).gameObject.SetActive(false);
 
         }
 
