@@ -25,8 +25,6 @@ public class targetMovement1 : MonoBehaviour {
 	//  the distance between both markers
 	private float journeyLength;
 
-	private float t;
-
 	//  checks if object is moving from start to end
 	public bool one;
 
