@@ -1,4 +1,4 @@
-// One test a job of shared/JOBS.md, through the scene that example/ builds and its typed steps.
+// Tests of the scripts through the scene that example/ builds and its typed steps.
 using System;
 using System.IO;
 using System.Linq;
@@ -10,7 +10,7 @@ using Xunit;
 // the scripts keep static state
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-public class JobTests {
+public class GameTests {
 
 	StringWriter console = new StringWriter ();
 
@@ -50,7 +50,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job01_LaunchWritesDefaultsThenRestoresThem () {
+	public void LaunchWritesDefaultsThenRestoresThem () {
 		mainControl mc = Launch ();
 		Assert.Equal (0, PlayerPrefs.GetInt ("cont"));
 		Assert.False (InputControl.onGravity);
@@ -74,7 +74,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job02_ChapterAndMissionChoice () {
+	public void ChapterAndMissionChoice () {
 		mainControl mc = Launch ();
 		GameObject civilian = mc.missions[3].transform.GetChild (2).gameObject;
 		civilian.transform.GetChild (0).gameObject.SetActive (false);
@@ -95,7 +95,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job03_GunChoiceAndBriefing () {
+	public void GunChoiceAndBriefing () {
 		mainControl mc = Launch ();
 		string screen = Run ("tap closeOtherMissions 25", "tap selectActiveGun 2");
 		Assert.Contains (" instrPanel ", screen);
@@ -111,7 +111,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job04_StartRunsEveryMissionButTheFirst () {
+	public void StartRunsEveryMissionButTheFirst () {
 		mainControl mc = Launch ();
 		Run ("tap closeOtherMissions 0", "tap selectActiveGun 1", "close instrPanel", "tap startNow");
 		Assert.True (mc.onceInstruction.activeSelf);
@@ -124,7 +124,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job05_DemolishingEveryTargetCompletesTheMission () {
+	public void DemolishingEveryTargetCompletesTheMission () {
 		mainControl mc = Play (3);
 		Run ("shoot 7", "wait 0.5");
 		Assert.False (mc.successPanel.activeSelf);
@@ -151,7 +151,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job06_TimeOutFailsTheMission () {
+	public void TimeOutFailsTheMission () {
 		mainControl mc = Play (3);
 		Run ("wait 58.5");
 		Assert.True (mainControl.gameRunning);
@@ -164,7 +164,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job07_PauseAndResume () {
+	public void PauseAndResume () {
 		mainControl mc = Play (3);
 		Run ("press Pause");
 		float timer = missionScript.timer;
@@ -192,7 +192,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job08_RestartStandsTheMissionUpAgain () {
+	public void RestartStandsTheMissionUpAgain () {
 		mainControl mc = Play (3);
 		Run ("shoot 8", "wait 0.2", "tap restartMission");
 		missionScript mission = mc.missions[3].GetComponent<missionScript> ();
@@ -202,7 +202,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job09_SavedProgressOpensMissionsChapterAndGuns () {
+	public void SavedProgressOpensMissionsChapterAndGuns () {
 		mainControl mc = Play (3);
 		string screen = Run ("shoot 8", "wait 0.2");
 		Assert.True (ButtonAt (mc.ch1missionPanel, 4).interactable);
@@ -234,7 +234,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job10_UnlockedGunOpensOnTheNextLaunch () {
+	public void UnlockedGunOpensOnTheNextLaunch () {
 		Launch ();
 		Run ("tap UnlockGun 2");
 		mainControl mc = Example.Load ();
@@ -247,7 +247,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job11_OptionsFlipAndStaySaved () {
+	public void OptionsFlipAndStaySaved () {
 		mainControl mc = Launch ();
 		Run ("tap toggleSound", "tap toggleControl");
 		Assert.True (AudioListener.pause && mc.cross.gameObject.activeSelf && !mc.tick.gameObject.activeSelf);
@@ -261,7 +261,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job12_FinishedRewardedAdAddsCoins () {
+	public void FinishedRewardedAdAddsCoins () {
 		Launch ();
 		Assert.Contains ("CoinsTxt: 50 |", Run ("tap ShowUnityAd"));
 		Assert.Contains ("CoinsTxt: 100 |", Run ("tap ShowUnityAd"));
@@ -283,14 +283,14 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job13_EachInterstitialLoadsTheNext () {
+	public void EachInterstitialLoadsTheNext () {
 		Launch ();
 		Run ("tap showInterstitial", "tap showInterstitial");
 		Assert.Equal (2, Interstitials ());
 	}
 
 	[Fact]
-	public void Job14_RateUsAndMoreGamesOpenTheirLinks () {
+	public void RateUsAndMoreGamesOpenTheirLinks () {
 		Launch ();
 		Run ("tap rateUs https://example.org/rate", "tap moreGames https://example.org/more");
 		Assert.True (mainControl.rated);
@@ -299,7 +299,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job15_ExitPanelAndQuit () {
+	public void ExitPanelAndQuit () {
 		mainControl mc = Launch ();
 		Run ("press Escape");
 		Assert.True (mc.exitPanel.activeSelf);
@@ -314,7 +314,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job16_TargetGoesBackAndForthBetweenItsMarkers () {
+	public void TargetGoesBackAndForthBetweenItsMarkers () {
 		Launch ();
 		foreach (float x in new[] { 2f, 4f, 2f, 0f, 2f }) {
 			Run ("wait 1");
@@ -323,7 +323,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job17_PointPopUpsHideASecondAfterEachShowing () {
+	public void PointPopUpsHideASecondAfterEachShowing () {
 		Launch ();
 		Assert.Same (Example.plus, turnOff.plus500points);
 		Assert.Same (Example.minus, turnOff.minus500points);
@@ -339,7 +339,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job18_HungerAndThirstLabelsStartHidden () {
+	public void HungerAndThirstLabelsStartHidden () {
 		Launch ();
 		Assert.False (Example.hunger.GetComponent<GUIText> ().enabled || Example.thirst.GetComponent<GUIText> ().enabled);
 	}
